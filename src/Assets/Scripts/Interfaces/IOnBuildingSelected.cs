@@ -1,5 +1,3 @@
-using Assets.Scripts.Controller;
-
 namespace Assets.Scripts.Interfaces
 {
     /// <summary>
