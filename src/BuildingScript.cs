@@ -43,14 +43,14 @@ public class BuildingScript : MonoBehaviour, IOnDamageTaken, IOnDeath
 		
         // Charges the full repair cost once; resourcesUsed then lets further calls heal for free
         // until OnDamageTaken clears it at full life.
-        if (_globalInventory.hasEnough(_neededResources))
+        if (!resourcesUsed && _globalInventory.hasEnough(_neededResources))
         {
             _globalInventory.Remove(_neededResources);
             resourcesUsed = true;
             _updateResourceText.Disable();
 
         }
-        else
+        else if (!resourcesUsed)
         {
             UiLastEvents.AddEvent("Not enough Resources");
         }
@@ -98,14 +98,14 @@ public class BuildingScript : MonoBehaviour, IOnDamageTaken, IOnDeath
         // Null until SetResourceCost or GetResources has run.
         if (_neededResources == null) return;
 
-        if (_globalInventory.hasEnough(_neededResources))
+        if (!resourcesUsed && _globalInventory.hasEnough(_neededResources))
         {
             _globalInventory.Remove(_neededResources);
             resourcesUsed = true;
             _updateResourceText.Disable();
 
         }
-        else
+        else if (!resourcesUsed)
         {
             UiLastEvents.AddEvent("Not enough Resources");
         }

@@ -27,6 +27,8 @@ public class Stats : MonoBehaviour
     /// </summary>
     public void GetDamage(int damage)
     {
+        // Told before health drops, so a receiver can still see full life.
+        _onDamageTaken?.OnDamageTaken();
         health -= damage;
         if (health <= 0)
         {
@@ -44,7 +46,6 @@ public class Stats : MonoBehaviour
         // Damage and health callbacks still run on the killing hit. Destroy inside OnDeath only
         // takes effect at the end of the frame.
         _damageTakenColorizer?.OnDamageTaken();
-        _onDamageTaken?.OnDamageTaken();
         _onHealthChanged?.OnHealthChanged();
     }
     
