@@ -73,7 +73,7 @@ public static class Shell
     }
 
     /// <summary>
-    /// Each active text and image, the selected button, and each active tagged object.
+    /// Each active text, image and bar, the selected button, and each active tagged object.
     /// </summary>
     public static string Screen()
     {
@@ -85,6 +85,10 @@ public static class Shell
         foreach (var image in Object.FindObjectsOfType<Image>())
         {
             screen.AppendLine(FormattableString.Invariant($"{image.name}: {image.sprite?.name} {image.fillAmount:0.00}"));
+        }
+        foreach (var bar in Object.FindObjectsOfType<HealthBar>())
+        {
+            screen.AppendLine(FormattableString.Invariant($"{bar.transform.parent.name} bar: {bar.Bar.transform.localScale.x:0.00}"));
         }
         var selected = EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
         screen.AppendLine("selected: " + (selected ? selected.name : "none"));
