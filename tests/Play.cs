@@ -28,7 +28,20 @@ public static class Play
     /// <summary>
     /// Runs each command and returns the last screen.
     /// </summary>
-    public static string Run(params string[] commands) => commands.Select(Shell.Run).Last();
+    public static string Run(params string[] commands)
+    {
+        var screen = "";
+        foreach (var command in commands)
+        {
+            screen = Shell.Run(command);
+        }
+        return screen;
+    }
+
+    /// <summary>
+    /// The first active object of that name.
+    /// </summary>
+    public static GameObject Named(string name) => Object.FindObjectsOfType<Transform>().First(t => t.name == name).gameObject;
 
     public static T Find<T>(string tag) => GameObject.FindGameObjectWithTag(tag).GetComponent<T>();
 
