@@ -19,6 +19,23 @@ public class FightingTests
 
     private static int Health(GameObject gameObject) => gameObject.GetComponent<Stats>().health;
 
+    /// <summary>
+    /// Lets the enemy reach the city hall and hit it, then steps the player into its trigger and
+    /// out again.
+    /// </summary>
+    private static void AttackBuildingThenChasePlayer(GameObject enemy)
+    {
+        Play.Run("wait 4");
+        Assert.True(CityHall.health < 100);
+        Player.transform.position = enemy.transform.position + new Vector3(2.5f, 0, 0);
+        Play.Run("wait 3");
+        Assert.False(enemy.GetComponent<NavMeshAgent>().enabled);
+        Assert.True(Health(Player) < 100);
+        Player.transform.position = Vector3.zero;
+        Play.Run("wait 0.1");
+        Assert.True(enemy.GetComponent<NavMeshAgent>().enabled);
+    }
+
     [Fact]
     public void SwordHitsTheEnemyInReachUntilItIsRemoved()
     {
@@ -90,16 +107,8 @@ public class FightingTests
     {
         Play.Start();
         var rat = Spawn(Spawner.rat, -6, 12);
-        Play.Run("wait 4");
-        Assert.True(CityHall.health < 100);
+        AttackBuildingThenChasePlayer(rat);
         Assert.True(rat.GetComponent<Animator>().GetBool("attack"));
-        Player.transform.position = rat.transform.position + new Vector3(2.5f, 0, 0);
-        Play.Run("wait 3");
-        Assert.False(rat.GetComponent<NavMeshAgent>().enabled);
-        Assert.True(Health(Player) < 100);
-        Player.transform.position = Vector3.zero;
-        Play.Run("wait 0.1");
-        Assert.True(rat.GetComponent<NavMeshAgent>().enabled);
         Assert.Same(CityHall.transform, rat.GetComponent<EnemyBehaviour>().Target);
         UnityEngine.Object.Destroy(CityHall.gameObject);
         Play.Run("wait 2");
@@ -114,15 +123,7 @@ public class FightingTests
     {
         Play.Start();
         var skeleton = Spawn(Spawner.skeleton, -6, 12);
-        Play.Run("wait 4");
-        Assert.True(CityHall.health < 100);
-        Player.transform.position = skeleton.transform.position + new Vector3(2.5f, 0, 0);
-        Play.Run("wait 3");
-        Assert.False(skeleton.GetComponent<NavMeshAgent>().enabled);
-        Assert.True(Health(Player) < 100);
-        Player.transform.position = Vector3.zero;
-        Play.Run("wait 0.1");
-        Assert.True(skeleton.GetComponent<NavMeshAgent>().enabled);
+        AttackBuildingThenChasePlayer(skeleton);
         var veteran = UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[1].warriorTemplate;
         Spawn(veteran, skeleton.transform.position.x + 6, 12);
         Play.Run("wait 6");
@@ -174,7 +175,7 @@ public class FightingTests
         var screen = Play.Run("wait 2");
         Assert.Contains("Event1: b   (2)", screen);
         Assert.Contains("Event3: d   (4)", screen);
-        Assert.InRange(Play.Find<UIElements>("GameController") ? UnityEngine.Object.FindObjectsOfType<CanvasGroup>()[0].alpha : 0, 0.58f, 0.62f);
+        Assert.InRange(UnityEngine.Object.FindObjectsOfType<CanvasGroup>()[0].alpha, 0.58f, 0.62f);
         Assert.DoesNotContain("(4)", Play.Run("wait 3.1"));
         UiLastEvents.AddEvent("e");
         Assert.Contains("Event1: e   (1)", Play.Run("wait 0.02"));
