@@ -114,8 +114,9 @@ public static class Scenes
         forgeScreen.AddComponent<ForgeScript>().defaultButton = Make("MetalButton", forgeScreen.transform);
         forgeScreen.SetActive(false);
         var health = Make("UiHealth", canvas);
-        health.AddComponent<UiHealth>().progressBar = Make("HealthFill", health.transform).AddComponent<Image>();
-        health.GetComponent<UiHealth>().progressBar.sprite = Art<Sprite>("Health");
+        var healthFill = Make("HealthFill", health.transform).AddComponent<Image>();
+        healthFill.sprite = Art<Sprite>("Health");
+        health.AddComponent<UiHealth>().progressBar = healthFill;
         var events = Make("UiLastEvents", canvas);
         events.AddComponent<CanvasGroup>();
         events.AddComponent<UiLastEvents>().textPositions = Enumerable.Range(1, 3).Select(i => Text("Event" + i, events.transform)).ToArray();

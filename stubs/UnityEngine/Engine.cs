@@ -38,12 +38,10 @@ namespace UnityEngine
             Frame++;
             Time.deltaTime = length * Time.timeScale;
             StartNew();
-            foreach (var behaviour in Behaviours().Where(b => b._started))
+            // Filtered as each is reached, so a behaviour disabled by an earlier Update is skipped.
+            foreach (var behaviour in Behaviours().Where(b => b._started && b._live))
             {
-                if (behaviour._live)
-                {
-                    Send(behaviour, "Update");
-                }
+                Send(behaviour, "Update");
             }
             RunCoroutines();
             // The engine runs Start before any physics message reaches a new behaviour.
