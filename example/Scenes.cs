@@ -141,7 +141,8 @@ public static class Scenes
         crate.AddComponent<PutBackToYZero>();
         Make("Farm", null, "Untagged", new Vector3(-8, 0, 0)).AddComponent<AutomaticResourcesFarm>().type = GlobalInventory.ResourceType.Food;
         Barracks("Barracks", new Vector3(8, 0, 8), warrior, 120);
-        // Ready after the first wave, so that AIController's NPC side finds an enemy at Start.
+        // Ready ten seconds after the first wave: left alone, the Veteran meets it; cleared by
+        // then, it waits for the next.
         Barracks("VeteranBarracks", new Vector3(12, 0, 8), veteran, 130);
 
         var gameController = Make("GameController", null, "GameController");
@@ -318,6 +319,8 @@ public static class Scenes
         if (older)
         {
             warrior.AddComponent<AIController>();
+            // What the warrior notices: from its barracks, the enemies on their way to the city hall.
+            Box<Collider>(warrior, 16, 16, true);
         }
         else
         {

@@ -103,8 +103,8 @@ public class AIController : MonoBehaviour
         movement = GetComponent<Movement>();
 
         GameObject chosenTarget = ChooseTarget();
-        // For an NPC spawned while no enemies exist this is null, and the SamplePosition call
-        // below then throws.
+        // For an NPC spawned while no enemies exist this is null, and the agent then stays where
+        // it is.
         currentTarget = chosenTarget?.GetComponent<Transform>();
 
         if (tag == "Damageable") Enemies.Add(gameObject);
@@ -117,7 +117,7 @@ public class AIController : MonoBehaviour
         // Snaps the target to the nearest NavMesh point within 20 units, because a building's own
         // position may lie off the mesh; the destination is left unset if the agent itself is not
         // on the mesh.
-        if (NavMesh.SamplePosition(currentTarget.position, out navMeshHit, 20, NavMesh.AllAreas) && agent.isOnNavMesh)
+        if (NavMesh.SamplePosition((currentTarget ? currentTarget : transform).position, out navMeshHit, 20, NavMesh.AllAreas) && agent.isOnNavMesh)
         {
             agent.destination = navMeshHit.position;
             agent.isStopped = false;
@@ -248,8 +248,8 @@ public class AIController : MonoBehaviour
         {
             // Rotation During hit
             agent.updateRotation = true;
-            Quaternion targetRotation =
-                Quaternion.LookRotation(currentTarget.transform.position - transform.position, Vector3.up);
+            Quaternion targetRotation = currentTarget ?
+                Quaternion.LookRotation(currentTarget.transform.position - transform.position, Vector3.up) : transform.rotation;
             transform.rotation =
                 Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * (agent.angularSpeed / 50));
 

@@ -122,10 +122,16 @@ public class FightingTests
     public void OlderControllerAttacksBuildingsChasesThePlayerAndLeadsNpcsToEnemies()
     {
         Play.Start();
+        var error = Console.Error;
+        var errors = new StringWriter();
+        Console.SetError(errors);
+        var veteran = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[1].warriorTemplate, 12, 9);
+        Play.Run("wait 1");
+        Console.SetError(error);
+        Assert.Empty(errors.ToString());
         var skeleton = Spawn(Spawner.skeleton, -6, 12);
         AttackBuildingThenChasePlayer(skeleton);
-        var veteran = UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[1].warriorTemplate;
-        Spawn(veteran, skeleton.transform.position.x + 6, 12);
+        veteran.transform.position = skeleton.transform.position + new Vector3(6, 0, 0);
         Play.Run("wait 6");
         Assert.True(!skeleton || Health(skeleton) < 30);
     }
