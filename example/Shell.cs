@@ -68,12 +68,17 @@ public static class Shell
         {
             return $"unknown command: {line}\n";
         }
-        Engine.RunFrame(FrameLength);
+        if (Engine.RunFrame(FrameLength))
+        {
+            // A loaded scene is first drawn after its first frame.
+            Engine.RunFrame(FrameLength);
+        }
         return Screen();
     }
 
     /// <summary>
-    /// Each active text, image and bar, the selected button, and each active tagged object.
+    /// Each active text, image and bar, the selected button, each active tagged object, and each
+    /// sound played since the last screen.
     /// </summary>
     public static string Screen()
     {
@@ -96,6 +101,11 @@ public static class Shell
         {
             var stats = transform.GetComponent<Stats>();
             screen.AppendLine($"{transform.tag} {transform.name} {transform.position}" + (stats ? $" health {stats.health}/{stats.maxHealth}" : ""));
+        }
+        foreach (var source in Object.FindObjectsOfType<AudioSource>())
+        {
+            source.played.ForEach(clip => screen.AppendLine("sound: " + clip.name));
+            source.played.Clear();
         }
         return screen.ToString();
     }

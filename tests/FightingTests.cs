@@ -249,18 +249,14 @@ public class FightingTests
     {
         Play.Start();
         var animator = Player.GetComponent<Animator>();
-        var source = Player.GetComponent<AudioSource>();
         foreach (var (trigger, clip) in new[] { ("useSword", "SwordSlash"), ("useBow", "ArrowShot"), ("useAxt", "Chop"), ("useHammer", "Hammering"), ("usePickaxe", "Pickaxeing"), ("plant", "PlantTree") })
         {
             animator.SetTrigger(trigger);
-            Play.Run("wait 0.02");
-            Assert.Equal(clip, source.lastPlayed.name);
+            Assert.Contains("sound: " + clip, Play.Run("wait 0.02"));
         }
         animator.SetBool("walking", true);
-        Play.Run("wait 0.02");
-        Assert.Equal("FootStep", source.lastPlayed.name);
+        Assert.Contains("sound: FootStep" + Environment.NewLine, Play.Run("wait 0.02"));
         animator.SetBool("running", true);
-        Play.Run("wait 0.02");
-        Assert.Equal("FootStepRun", source.lastPlayed.name);
+        Assert.Contains("sound: FootStepRun", Play.Run("wait 0.02"));
     }
 }

@@ -16,6 +16,9 @@ public class MenuTests
         Assert.Contains("unknown command", Play.Run("jump"));
         Play.Run("click OnQuit");
         Assert.True(Application.quitRequested);
-        Assert.Contains("Player Player", Play.Run("click OnStart"));
+        var game = Play.Run("click OnStart");
+        Assert.Contains("Player Player", game);
+        Assert.Contains("CurrentItem: Neutral", game);
+        Assert.DoesNotContain("Tree Planted", game);
     }
 }

@@ -22,7 +22,7 @@ public static class Play
             _registered = true;
         }
         Shell.Start();
-        return game ? Run("click OnStart", "wait 0.02") : Shell.Screen();
+        return game ? Run("click OnStart") : Shell.Screen();
     }
 
     /// <summary>

@@ -13,13 +13,11 @@ public class PlayingTests
     public void WalkingFollowsTheCameraRunningIsFasterAndPauseStops()
     {
         Play.Start();
-        Play.Run("Vertical 1", "wait 1");
+        Assert.Contains("sound: FootStep" + System.Environment.NewLine, Play.Run("Vertical 1", "wait 1"));
         Assert.InRange(Player.position.z, 5f, 5.2f);
         Assert.InRange(Player.forward.z, 0.99f, 1.01f);
-        Assert.Equal("FootStep", Player.GetComponent<AudioSource>().lastPlayed.name);
-        Play.Run("Running", "wait 1");
+        Assert.Contains("sound: FootStepRun", Play.Run("Running", "wait 1"));
         Assert.InRange(Player.position.z, 13.2f, 13.3f);
-        Assert.Equal("FootStepRun", Player.GetComponent<AudioSource>().lastPlayed.name);
         var paused = Play.Run("Pause");
         Assert.Contains("Wood: 0", paused);
         var position = Player.position;

@@ -32,8 +32,9 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame of the given length in seconds; Time.deltaTime is that times Time.timeScale.
+        /// Returns whether a scene was loaded at its end, whose first frame is then still to come.
         /// </summary>
-        public static void RunFrame(float length)
+        public static bool RunFrame(float length)
         {
             Frame++;
             Time.deltaTime = length * Time.timeScale;
@@ -49,8 +50,9 @@ namespace UnityEngine
             Physics.Step();
             Animator.SendEvents();
             FlushDestroys();
-            SceneManager.FinishLoad();
+            var loaded = SceneManager.FinishLoad();
             Input.EndFrame();
+            return loaded;
         }
 
         private static MonoBehaviour[] Behaviours() => Objects.ToArray().SelectMany(g => g._components.OfType<MonoBehaviour>()).ToArray();

@@ -114,11 +114,11 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) => _pending = sceneName;
 
-        internal static void FinishLoad()
+        internal static bool FinishLoad()
         {
             if (_pending == null)
             {
-                return;
+                return false;
             }
             var index = _scenes.FindIndex(s => s.Name == _pending);
             _pending = null;
@@ -134,6 +134,7 @@ namespace UnityEngine.SceneManagement
             {
                 Engine.Send(behaviour, "OnLevelWasLoaded", index);
             }
+            return true;
         }
     }
 }

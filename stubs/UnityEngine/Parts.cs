@@ -137,9 +137,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip lastPlayed { get; private set; }
+        /// <summary>
+        /// The clips asked to play, oldest first, until whoever hears them clears the list.
+        /// </summary>
+        public readonly List<AudioClip> played = new List<AudioClip>();
 
-        public void PlayOneShot(AudioClip clip) => lastPlayed = clip;
+        public void PlayOneShot(AudioClip clip) => played.Add(clip);
     }
 
     public class CanvasGroup : Component
