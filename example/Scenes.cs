@@ -319,7 +319,8 @@ public static class Scenes
         if (older)
         {
             warrior.AddComponent<AIController>();
-            // What the warrior notices: from its barracks, the enemies on their way to the city hall.
+            // What the warrior notices: from its barracks, the enemies on their way to the city
+            // hall.
             Box<Collider>(warrior, 16, 16, true);
         }
         else
