@@ -27,8 +27,7 @@ public static class Shell
         _running = false;
         Time.timeScale = 1;
         SceneManager.LoadScene("MainMenu");
-        Engine.RunFrame(FrameLength);
-        Engine.RunFrame(FrameLength);
+        NextFrame();
     }
 
     public static string Run(string line)
@@ -68,12 +67,20 @@ public static class Shell
         {
             return $"unknown command: {line}\n";
         }
+        NextFrame();
+        return Screen();
+    }
+
+    /// <summary>
+    /// One frame, and when it loads a scene, that scene's first frame too: the engine first draws
+    /// a loaded scene after it.
+    /// </summary>
+    private static void NextFrame()
+    {
         if (Engine.RunFrame(FrameLength))
         {
-            // A loaded scene is first drawn after its first frame.
             Engine.RunFrame(FrameLength);
         }
-        return Screen();
     }
 
     /// <summary>
