@@ -323,10 +323,11 @@ public class AIController : MonoBehaviour
     {
         agent.enabled = false;
 
-        // Falls back to the agent when the chased object is gone.
+        // Falls back to the agent, headed for its own target, when the chased object is gone.
         if (target == null || target.transform == null)
         {
             agent.enabled = true;
+            agent.SetDestination((currentTarget ? currentTarget : transform).position);
             return;
         }
 

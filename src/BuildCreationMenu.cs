@@ -25,21 +25,23 @@ public class BuildCreationMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Clearing the selection and setting it again after a short wait makes the default button the
+    /// Clearing the selection and setting it again a frame later makes the default button the
     /// selected one every time the menu opens.
     /// </summary>
     private IEnumerator SetDefaultButton()
     {
         EventSystem.current.SetSelectedGameObject(null);
-        yield return new WaitForSeconds(0.001f);
+        yield return null;
         EventSystem.current.SetSelectedGameObject(defaultButton);
     }
 
     void Update()
     {
-        // Cancel closes without a selection and leaves _callback set, unlike CloseSelectionWindow.
+        // Cancel closes without a selection, tells the callback and leaves it set, unlike
+        // CloseSelectionWindow.
         if (Input.GetButtonDown("Cancel"))
         {
+            _callback?.OnBuildingCanceld();
             _interact.Pause = false;
             gameObject.SetActive(false);
         }

@@ -18,8 +18,7 @@ public class EnemyInteract : MonoBehaviour
     {
         if (debugShowRay)
         {
-            Vector3 offset = new Vector3(0f, 1f, 0f);
-            Vector3 boxPos = transform.position + transform.forward * standardInteractionRange + offset;
+            Vector3 boxPos = transform.position + transform.forward * standardInteractionRange;
             Vector3 boxSize = Vector3.one * standardInteractionRange;
             Gizmos.DrawCube(boxPos, boxSize * 2);
         }
@@ -46,8 +45,8 @@ public class EnemyInteract : MonoBehaviour
         foreach (RaycastHit hit in GetHits(0))
         {
 
-            // Ends after the first hit that is not this enemy, even when that hit has no Stats, so
-            // at most one target is damaged per attack and the choice depends on hit order.
+            // Ends after the first hit that is not this enemy and has Stats, so at most one target
+            // is damaged per attack and the choice depends on hit order.
             if (transform != hit.transform)
             {
                 Stats stats = null;
@@ -65,7 +64,7 @@ public class EnemyInteract : MonoBehaviour
                 }
 
                 stats?.GetDamage(_myStats.attack);
-                return; 
+                if (stats != null) return; 
             }
         }
     }

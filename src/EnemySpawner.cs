@@ -82,14 +82,14 @@ public class EnemySpawner : MonoBehaviour
     }
 
     /// <summary>
-    /// The level is capped by the number of spawn positions, not by the number of EnemyLevelWaves
-    /// entries, so both arrays must be long enough. Example: 4 spawn positions and level 7 give 3.
+    /// The level is capped by the number of EnemyLevelWaves entries. Example: 2 entries and level 7
+    /// give 2.
     /// </summary>
     private int GetCurrentLevel()
     {
-        if (level >= spawnPositions.Length)
+        if (level >= EnemyLevelWaves.Length)
         {
-            return spawnPositions.Length - 1 ;
+            return EnemyLevelWaves.Length;
         }
 
         return level;

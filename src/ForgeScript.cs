@@ -27,7 +27,7 @@ public class ForgeScript : MonoBehaviour
     private IEnumerator SetDefaultButton()
     {
         EventSystem.current.SetSelectedGameObject(null);
-        yield return new WaitForSeconds(0.001f);
+        yield return null;
         EventSystem.current.SetSelectedGameObject(defaultButton);
     }
 

@@ -145,8 +145,7 @@ public class Interact : MonoBehaviour
     {
         if (debugShowRay)
         {
-            var raycastStartOffset = new Vector3(0, 1, 0);
-            Vector3 position = transform.position + transform.forward * standardInteractionRange + raycastStartOffset;
+            Vector3 position = transform.position + transform.forward * standardInteractionRange;
             Vector3 scale = Vector3.one * standardInteractionRange;
             Gizmos.DrawCube(position, scale * 2);
         }
@@ -350,6 +349,7 @@ public class Interact : MonoBehaviour
         {
             if (hit.transform.CompareTag("Tree") ||
                 hit.transform.CompareTag("Building") ||
+                hit.transform.CompareTag("BuildingTemplate") ||
                 hit.transform.CompareTag("BuildingModel") ||
                 hit.transform.CompareTag("Obstacle"))
             {

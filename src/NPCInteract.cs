@@ -27,8 +27,7 @@ public class NPCInteract : MonoBehaviour
     {
         if (debugShowRay)
         {
-            var raycastStartOffset = new Vector3(0, 1, 0);
-            Vector3 position = transform.position + transform.forward * standardInteractionRange + raycastStartOffset;
+            Vector3 position = transform.position + transform.forward * standardInteractionRange;
             Vector3 scale = Vector3.one * standardInteractionRange;
             Gizmos.DrawCube(position, scale * 2);
         }
@@ -52,8 +51,8 @@ public class NPCInteract : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops at the first hit other than itself, even when that hit is not Damageable, so a nearer
-    /// non-damageable collider blocks the attack.
+    /// Damages the first Damageable hit other than itself; other colliders in reach are passed
+    /// over.
     /// </summary>
     public void DoAttack()
     {
@@ -73,7 +72,7 @@ public class NPCInteract : MonoBehaviour
             }
 
             otherStats?.GetDamage(_myStats.attack);
-            return;
+            if (otherStats != null) return;
         }
     }
 }

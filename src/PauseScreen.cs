@@ -16,7 +16,7 @@ public class PauseScreen : MonoBehaviour
     private IEnumerator SetDefaultButton()
     {
         EventSystem.current.SetSelectedGameObject(null);
-        yield return new WaitForSeconds(0.001f);
+        yield return null;
         EventSystem.current.SetSelectedGameObject(defaultButton);
     }
     /// <summary>

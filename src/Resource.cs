@@ -62,11 +62,11 @@ public class Resource : MonoBehaviour
         return MaxAmount == Amount;
     }
     /// <summary>
-    /// True while anything remains, including when the resource is full.
+    /// True while something, but not all, remains.
     /// </summary>
     public bool IsPartlyMined()
     {
-        return Amount > 0;
+        return Amount > 0 && Amount < MaxAmount;
     }
     public bool IsEmpty()
     {

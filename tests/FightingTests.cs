@@ -116,6 +116,31 @@ public class FightingTests
         Play.Run("wait 1");
         Assert.Equal(position, rat.transform.position);
         Assert.False(rat.GetComponent<Animator>().GetBool("running"));
+        Player.transform.position = rat.transform.position + new Vector3(2.5f, 0, 0);
+        Play.Run("wait 0.1");
+        var warrior = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate, rat.transform.position.x, rat.transform.position.z + 2);
+        Play.Run("wait 0.1");
+        Player.transform.position = Vector3.zero;
+        Play.Run("wait 0.1");
+        Assert.Same(warrior.transform, rat.GetComponent<EnemyBehaviour>().Target);
+    }
+
+    [Fact]
+    public void EnemyGoesOnToItsBuildingWhenTheWarriorItChasesDies()
+    {
+        foreach (var name in new[] { "Rat", "Skeleton" })
+        {
+            Play.Start();
+            var enemy = Spawn(name == "Rat" ? Spawner.rat : Spawner.skeleton, 10, -10);
+            var warrior = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate, 10, -8);
+            Play.Run("wait 0.1");
+            Assert.False(enemy.GetComponent<NavMeshAgent>().enabled);
+            warrior.GetComponent<Stats>().GetDamage(100);
+            Play.Run("wait 0.1");
+            var distance = (enemy.transform.position - CityHall.transform.position).magnitude;
+            Play.Run("wait 1");
+            Assert.True((enemy.transform.position - CityHall.transform.position).magnitude < distance - 1, name);
+        }
     }
 
     [Fact]
@@ -150,6 +175,18 @@ public class FightingTests
         Play.Run("wait 20");
         Assert.Empty(GameObject.FindGameObjectsWithTag("Damageable"));
         Assert.NotNull(GameObject.FindGameObjectWithTag("NPC"));
+    }
+
+    [Fact]
+    public void WarriorAndEnemyHitEachOtherWithTheRubbleInReach()
+    {
+        Play.Start();
+        UnityEngine.Object.Destroy(CityHall.gameObject);
+        var rat = Spawn(Spawner.rat, 0, 11.2f);
+        var warrior = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate, 0, 7);
+        Play.Run("wait 2");
+        Assert.True(Health(rat) < 30);
+        Assert.True(Health(warrior) < 50);
     }
 
     [Fact]
@@ -200,6 +237,7 @@ public class FightingTests
         Assert.Contains("GameOverText: Enemied defeated: 1", Play.Run("wait 1"));
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(position, skeleton.transform.position);
+        Assert.Contains("selected: QuitButton", Play.Run("Pause", "wait 0.02"));
         Assert.Contains("Title: Main menu", Play.Run("Submit"));
         Assert.Equal(1, Time.timeScale);
     }
@@ -242,6 +280,10 @@ public class FightingTests
         Console.SetError(error);
         Assert.Equal(16, GameObject.FindGameObjectsWithTag("Damageable").Length);
         Assert.Contains("Run out of Spawn Positions", warnings.ToString());
+        Spawner.spawnPositions = Spawner.spawnPositions.Take(1).ToArray();
+        Spawner.level = 1;
+        Spawner.SpawnEnemies();
+        Assert.Equal(17, GameObject.FindGameObjectsWithTag("Damageable").Length);
     }
 
     [Fact]

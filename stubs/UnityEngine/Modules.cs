@@ -24,10 +24,19 @@ namespace UnityEngine.AI
         public Vector3 destination
         {
             get => _destination;
+            set => SetDestination(value);
+        }
+
+        /// <summary>
+        /// As in the engine, turning the agent off drops its path.
+        /// </summary>
+        public new bool enabled
+        {
+            get => base.enabled;
             set
             {
-                _destination = value;
-                _hasPath = true;
+                base.enabled = value;
+                _hasPath &= value;
             }
         }
 
@@ -36,9 +45,18 @@ namespace UnityEngine.AI
         /// </summary>
         public float remainingDistance => _hasPath ? (_destination - transform.position).magnitude : 0f;
 
+        /// <summary>
+        /// As in the engine, an agent that is off takes no destination and says so.
+        /// </summary>
         public bool SetDestination(Vector3 target)
         {
-            destination = target;
+            if (!enabled)
+            {
+                Console.Error.WriteLine("SetDestination can only be called on an enabled agent");
+                return false;
+            }
+            _destination = target;
+            _hasPath = true;
             return true;
         }
 

@@ -115,16 +115,11 @@ namespace UnityEngine
                 a.SendMessage("OnTriggerEnter", b);
                 b.SendMessage("OnTriggerEnter", a);
             }
-            foreach (var (a, b) in _contacts.Where(c => !contacts.Contains(c)))
+            // As in the engine, a collider that is destroyed inside a trigger sends no exit.
+            foreach (var (a, b) in _contacts.Where(c => !contacts.Contains(c) && c.Item1 && c.Item2))
             {
-                if (a)
-                {
-                    a.SendMessage("OnTriggerExit", b);
-                }
-                if (b)
-                {
-                    b.SendMessage("OnTriggerExit", a);
-                }
+                a.SendMessage("OnTriggerExit", b);
+                b.SendMessage("OnTriggerExit", a);
             }
             _contacts = contacts;
         }

@@ -54,10 +54,10 @@ namespace Assets.Scripts.Ai
                     target = GetClosestTarget();
                     if (target != null)
                     {
-                        // Destination is set before re-enabling the agent, which has to be on the
-                        // NavMesh for SetDestination to succeed.
-                        agent.SetDestination(Target.position);
+                        // The agent is re-enabled first: SetDestination only succeeds on an
+                        // enabled agent on the NavMesh.
                         agent.enabled = true;
+                        agent.SetDestination(Target.position);
                     }
                 }
 

@@ -96,7 +96,7 @@ namespace Assets.Scripts.Ai
 
         protected void OnTriggerExit(Collider other)
         {
-            if (other.tag == "Player" || other.tag == "NPC")
+            if ((other.tag == "Player" || other.tag == "NPC") && other.transform == Target)
             {
                 // Agent must be enabled again before SetDestination can use it.
                 agent.enabled = true;
