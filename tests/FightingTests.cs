@@ -13,6 +13,8 @@ public class FightingTests
 
     private static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
+    private static GameObject WarriorTemplate => UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate;
+
     private static Stats CityHall => Play.Find<Stats>("Building");
 
     private static GameObject Spawn(GameObject prefab, float x, float z) => UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
@@ -118,7 +120,7 @@ public class FightingTests
         Assert.False(rat.GetComponent<Animator>().GetBool("running"));
         Player.transform.position = rat.transform.position + new Vector3(2.5f, 0, 0);
         Play.Run("wait 0.1");
-        var warrior = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate, rat.transform.position.x, rat.transform.position.z + 2);
+        var warrior = Spawn(WarriorTemplate, rat.transform.position.x, rat.transform.position.z + 2);
         Play.Run("wait 0.1");
         Player.transform.position = Vector3.zero;
         Play.Run("wait 0.1");
@@ -132,7 +134,7 @@ public class FightingTests
         {
             Play.Start();
             var enemy = Spawn(name == "Rat" ? Spawner.rat : Spawner.skeleton, 10, -10);
-            var warrior = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate, 10, -8);
+            var warrior = Spawn(WarriorTemplate, 10, -8);
             Play.Run("wait 0.1");
             Assert.False(enemy.GetComponent<NavMeshAgent>().enabled);
             warrior.GetComponent<Stats>().GetDamage(100);
@@ -183,7 +185,7 @@ public class FightingTests
         Play.Start();
         UnityEngine.Object.Destroy(CityHall.gameObject);
         var rat = Spawn(Spawner.rat, 0, 11.2f);
-        var warrior = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate, 0, 7);
+        var warrior = Spawn(WarriorTemplate, 0, 7);
         Play.Run("wait 2");
         Assert.True(Health(rat) < 30);
         Assert.True(Health(warrior) < 50);
@@ -249,7 +251,7 @@ public class FightingTests
         var stats = Player.GetComponent<Stats>();
         stats.GetHeal(50);
         Assert.Equal(100, stats.health);
-        var warrior = Spawn(UnityEngine.Object.FindObjectsOfType<WarriorSpawn>()[0].warriorTemplate, 10, -10);
+        var warrior = Spawn(WarriorTemplate, 10, -10);
         Play.Run("wait 0.02");
         warrior.GetComponent<Stats>().GetDamage(100);
         Assert.Equal(0, Health(warrior));
