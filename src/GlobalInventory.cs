@@ -121,7 +121,7 @@ public class GlobalInventory : MonoBehaviour, ISerializationCallbackReceiver
             }
         }
 
-        return transform;
+        return true;
     }
 
     /// <summary>
