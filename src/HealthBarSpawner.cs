@@ -39,7 +39,7 @@ public class HealthBarSpawner : MonoBehaviour, IOnHealthChanged
     public void OnHealthChanged()
     {
         // Casting to float avoids integer division. Example: 30 of 40 health gives 0.75.
-        float newValue = (float)_stats.health / (float)_stats.maxHealth;
+        float newValue = (float)_stats.health / _stats.maxHealth;
         _healthBar.SetPercentage(newValue);
     }
 }

@@ -31,9 +31,9 @@ public class ResourceBarSpawner : MonoBehaviour, IOnMined
 
     public void OnMined()
     {
-        // Gives the fraction of MaxAmount left, e.g. 30 of 100 gives 0.3. The float casts avoid
+        // Gives the fraction of MaxAmount left, e.g. 30 of 100 gives 0.3. The float cast avoids
         // integer division, which would give 0.
-        var percentageLeft = (float)_resource.Amount / (float)_resource.MaxAmount;
+        var percentageLeft = (float)_resource.Amount / _resource.MaxAmount;
         _healthBar.SetPercentage(percentageLeft);
     }
 }

@@ -13,8 +13,8 @@ public class UiHealth : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        // The float casts keep the fraction: 45 health of 100 fills 0.45 of the bar.
-        var percentage = (float)_playerStats.health / (float)_playerStats.maxHealth;
+        // The float cast keeps the fraction: 45 health of 100 fills 0.45 of the bar.
+        var percentage = (float)_playerStats.health / _playerStats.maxHealth;
         progressBar.fillAmount = percentage;
     }
 }
