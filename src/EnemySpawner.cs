@@ -43,10 +43,8 @@ public class EnemySpawner : MonoBehaviour
                 return;
             }
 
-            var enemy = Instantiate(GetEnemyOfType(singleEnemy.Type), spawnPositions[index].position,
+            Instantiate(GetEnemyOfType(singleEnemy.Type), spawnPositions[index].position,
                 spawnPositions[index].rotation);
-            // The Stats component is fetched but not used further here.
-            var stats = enemy.GetComponent<Stats>();
             index++;
         }
     }

@@ -46,8 +46,7 @@ public class NPCInteract : MonoBehaviour
 
         var origin = transform.position + transform.forward * interactionRange;
         var size = Vector3.one * interactionRange;
-        var hits = Physics.BoxCastAll(origin, size, transform.forward, Quaternion.identity, 0f);
-        return hits;
+        return Physics.BoxCastAll(origin, size, transform.forward, Quaternion.identity, 0f);
     }
 
     /// <summary>

@@ -46,7 +46,7 @@ public class UiEquipment : MonoBehaviour
             case PlayerStance.Stance.Planting:
                 return plant;
             default:
-                return neutral; ;
+                return neutral;
         }
     }
 
