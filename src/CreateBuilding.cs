@@ -10,7 +10,7 @@ public class CreateBuilding : MonoBehaviour, IOnBuildingSelected
 
     private GameObject _buildingToPlace;
     private BuildingScript _building;
-    private BuildingTemplates.Building _buildingTemp;
+    private BuildingTemplates.Building _buildingTemplate;
 
     private float _waitTime;
     private bool _count;
@@ -37,14 +37,14 @@ public class CreateBuilding : MonoBehaviour, IOnBuildingSelected
     {
         // The offset is applied in this object's local axes, and the template is parented here so
         // it moves along until placed.
-        _buildingToPlace = Instantiate(_buildingTemp.building, transform.position + transform.forward * _buildingTemp.Offset.z + transform.up * _buildingTemp.Offset.y + transform.right * _buildingTemp.Offset.x, transform.rotation, transform);
+        _buildingToPlace = Instantiate(_buildingTemplate.building, transform.position + transform.forward * _buildingTemplate.Offset.z + transform.up * _buildingTemplate.Offset.y + transform.right * _buildingTemplate.Offset.x, transform.rotation, transform);
         _building = _buildingToPlace.GetComponent<BuildingScript>();
         
         _building.SetResourceCost(new System.Collections.Generic.Dictionary<GlobalInventory.ResourceType, int>
             {
-                {GlobalInventory.ResourceType.Wood, _buildingTemp.Wood},
-                {GlobalInventory.ResourceType.Metal, _buildingTemp.Metal},
-                {GlobalInventory.ResourceType.Stone, _buildingTemp.Stone}
+                {GlobalInventory.ResourceType.Wood, _buildingTemplate.Wood},
+                {GlobalInventory.ResourceType.Metal, _buildingTemplate.Metal},
+                {GlobalInventory.ResourceType.Stone, _buildingTemplate.Stone}
             }
         );
 
@@ -104,7 +104,7 @@ public class CreateBuilding : MonoBehaviour, IOnBuildingSelected
     #region OnBuildingSelected
     public void OnBuildingSelected(BuildingTemplates.Building toCreate)
     {
-        _buildingTemp = toCreate;
+        _buildingTemplate = toCreate;
         CreateNewBuilding();
         _waitTime = 0;
         _count = true;

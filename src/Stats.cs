@@ -68,9 +68,9 @@ public class Stats : MonoBehaviour
     }
 
 
-    public void SetIOnDamageTaken(IOnDamageTaken obj)
+    public void SetIOnDamageTaken(IOnDamageTaken onDamageTaken)
     {
-        _onDamageTaken = obj;
+        _onDamageTaken = onDamageTaken;
     }
 
     public void SetIOnDeath(IOnDeath onDeath)

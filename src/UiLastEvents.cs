@@ -60,8 +60,8 @@ public class UiLastEvents : MonoBehaviour
     {
         for (int i = 0; i < events.Length; i++)
         {
-            var adder = _itemCount + i;
-            textPositions[i].SetText($"{events[i]}   ({adder})");
+            var number = _itemCount + i;
+            textPositions[i].SetText($"{events[i]}   ({number})");
         }
     }
     private void OnDisable()

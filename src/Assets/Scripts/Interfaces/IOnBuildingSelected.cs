@@ -5,7 +5,7 @@ namespace Assets.Scripts.Interfaces
     /// </summary>
     public interface IOnBuildingSelected
     {
-        void OnBuildingSelected(BuildingTemplates.Building obj);
+        void OnBuildingSelected(BuildingTemplates.Building building);
         void OnBuildingCanceld();
     }
 }
